@@ -9,8 +9,8 @@ namespace PopRecon {
         public AuxProbReleaseRecapControl(ProbabilityType probType, int[] years, int[] ages, int[] numMarked, int[] numRecaptured) {
             InitializeComponent();
 
-            // Any probability type other than Reporting labels the recapture count as survivors.
-            this.NumRecapturedColumn.Header = (probType == ProbabilityType.Reporting) ? "# Harvested" : "# Survived";
+            // Any probability type other than Harvest labels the recapture count as survivors.
+            this.NumRecapturedColumn.Header = (probType == ProbabilityType.Harvest) ? "# Harvested" : "# Survived";
 
             DataContext = this;
 

@@ -419,10 +419,10 @@ namespace PopRecon
                 return;
             }
 
-            // The aging type is recorded before the None check, so choosing None still overwrites
-            // an earlier type.
+            // The aging type is recorded before the Assume100Percent check, so choosing it still
+            // overwrites an earlier type.
             AgingProbabilityType = (int)_agingProbabilityWindow.AgingType;
-            if (_agingProbabilityWindow.AgingType == ConfigureAgingWindow.AgingTypeEnum.None)
+            if (_agingProbabilityWindow.AgingType == ConfigureAgingWindow.AgingTypeEnum.Assume100Percent)
             {
                 return;
             }
@@ -672,6 +672,7 @@ namespace PopRecon
             _appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\" + _companyName + "\\" + _programName;
             _parFile = _appDataPath + "\\PopReconCompute.par";
             _corFile = _appDataPath + "\\PopReconCompute.cor";
+            Directory.CreateDirectory(_appDataPath);
 
             attributes = assembly.GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
             Title = ((AssemblyDescriptionAttribute)attributes[0]).Description;
