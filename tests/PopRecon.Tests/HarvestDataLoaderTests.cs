@@ -1,0 +1,44 @@
+using System;
+using System.IO;
+using PopRecon;
+using Xunit;
+
+namespace PopRecon.Tests
+{
+    public class HarvestDataLoaderTests : IDisposable
+    {
+        private readonly string _fileName = Path.GetTempFileName();
+
+        public void Dispose()
+        {
+            File.Delete(_fileName);
+        }
+
+        private HarvestDataLoader load(params string[] lines)
+        {
+            File.WriteAllLines(_fileName, lines);
+            HarvestDataLoader loader = new HarvestDataLoader(_fileName);
+            loader.load();
+            return loader;
+        }
+
+        [Fact]
+        public void LoadsCountsByYearAndAgeWithTheEffortOfEachYear()
+        {
+            HarvestDataLoader loader = load("10,20,30,40,100", "11,21,31,41,110", "12,22,32,42,120");
+
+            Assert.Equal(new int[,] { { 10, 20, 30, 40 }, { 11, 21, 31, 41 }, { 12, 22, 32, 42 } }, loader.HarvestCounts);
+            Assert.Equal(new double[] { 100, 110, 120 }, loader.HarvestEffort);
+        }
+
+        [Fact]
+        public void NonNumericCountNamesItsCell()
+        {
+            InvalidTableValueException e = Assert.Throws<InvalidTableValueException>(() => load("10,20,30,40,100", "11,abc,31,41,110"));
+
+            Assert.Contains("\"abc\"", e.Message);
+            Assert.Contains("row 2", e.Message);
+            Assert.Contains("column 2", e.Message);
+        }
+    }
+}
