@@ -536,6 +536,7 @@ namespace PopRecon
             startInfo.WorkingDirectory = _appDataPath;
             startInfo.UseShellExecute = false;
             startInfo.RedirectStandardOutput = true;
+            startInfo.RedirectStandardError = true;
             startInfo.CreateNoWindow = true;
             _process.StartInfo = startInfo;
             _process.EnableRaisingEvents = true;
@@ -544,6 +545,7 @@ namespace PopRecon
             _process.ErrorDataReceived += process_OutputDataReceived;
             _process.Start();
             _process.BeginOutputReadLine();
+            _process.BeginErrorReadLine();
             // The flag is cleared for each run so that a cancel from an earlier run does not label
             // a later failure as canceled.
             _processCanceled = false;
@@ -686,6 +688,7 @@ namespace PopRecon
             startInfo.WorkingDirectory = _appDataPath;
             startInfo.UseShellExecute = false;
             startInfo.RedirectStandardOutput = true;
+            startInfo.RedirectStandardError = true;
             startInfo.CreateNoWindow = true;
             _process.StartInfo = startInfo;
             _process.EnableRaisingEvents = true;
@@ -693,6 +696,7 @@ namespace PopRecon
             _process.ErrorDataReceived += process_OutputDataReceived;
             _process.Start();
             _process.BeginOutputReadLine();
+            _process.BeginErrorReadLine();
         }
 
         /// <summary>
