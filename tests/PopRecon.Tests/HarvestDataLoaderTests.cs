@@ -40,5 +40,25 @@ namespace PopRecon.Tests
             Assert.Contains("row 2", e.Message);
             Assert.Contains("column 2", e.Message);
         }
+
+        [Fact]
+        public void RowWithAnotherFieldCountThanTheFirstRowIsRejectedWithTheCounts()
+        {
+            InvalidTableFormatException e = Assert.Throws<InvalidTableFormatException>(() => load("10,20,30,40,100", "11,21,31,110"));
+
+            Assert.Contains("Row 2 has 4 fields, but 5 were expected", e.Message);
+        }
+
+        [Fact]
+        public void NegativeCountIsRejected()
+        {
+            Assert.Throws<InvalidTableValueException>(() => load("10,-20,30,40,100"));
+        }
+
+        [Fact]
+        public void EffortIsReadWithDecimals()
+        {
+            Assert.Equal(new[] { 12.75 }, load("10,20,30,40,12.75").HarvestEffort);
+        }
     }
 }
