@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using System.IO;
 
@@ -151,14 +152,14 @@ namespace PopRecon
             sb.AppendLine(_mainWindow.SurvivalRandomEffectsUsed ? "1" : "0");
 
             sb.AppendLine("#minHarvestCoeff");
-            sb.AppendLine(_mainWindow.MinHarvestCoefficient.ToString());
+            sb.AppendLine(_mainWindow.MinHarvestCoefficient.ToString(CultureInfo.InvariantCulture));
             sb.AppendLine("#maxHarvestCoeff");
-            sb.AppendLine(_mainWindow.MaxHarvestCoefficient.ToString());
+            sb.AppendLine(_mainWindow.MaxHarvestCoefficient.ToString(CultureInfo.InvariantCulture));
 
             sb.AppendLine("#minSurvivalCoeff");
-            sb.AppendLine(_mainWindow.MinSurvivalCoefficient.ToString());
+            sb.AppendLine(_mainWindow.MinSurvivalCoefficient.ToString(CultureInfo.InvariantCulture));
             sb.AppendLine("#maxSurvivalCoeff");
-            sb.AppendLine(_mainWindow.MaxSurvivalCoefficient.ToString());
+            sb.AppendLine(_mainWindow.MaxSurvivalCoefficient.ToString(CultureInfo.InvariantCulture));
 
             sb.AppendLine("#lastAgeClassPooled");
             // Writes 1 or 0 from DataPooled.

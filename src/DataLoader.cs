@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace PopRecon
 {
@@ -50,13 +51,14 @@ namespace PopRecon
         }
 
         /// <summary>
-        /// The sign is not checked here, and parsing follows the current culture.
+        /// The sign is not checked here. Fields are split on commas, so the decimal point is read
+        /// whatever the culture.
         /// </summary>
         protected double getDoubleValue(int row, int column, string field)
         {
             try
             {
-                return Convert.ToDouble(field);
+                return Convert.ToDouble(field, CultureInfo.InvariantCulture);
             }
             catch (FormatException e)
             {

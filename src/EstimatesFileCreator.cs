@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 
 using System.IO;
@@ -46,9 +47,9 @@ namespace PopRecon
             var numAges = _estimates.Harvest.GetLength(1);
 
             // Write parameters and likelihood
-            s.AppendLine(string.Format("# parameters:,{0}", _estimates.NumParameters));
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "# parameters:,{0}", _estimates.NumParameters));
             // The two header lines are key/value pairs and come before the column header line.
-            s.AppendLine(string.Format("Log-likelihood:,{0}", _estimates.LogLikelihood));
+            s.AppendLine(string.Format(CultureInfo.InvariantCulture, "Log-likelihood:,{0}", _estimates.LogLikelihood));
 
             // Write out column headers for annual parameter estimates
             s.AppendLine("Name,Year,Age,Estimate, s.e.");
@@ -58,7 +59,7 @@ namespace PopRecon
             {
                 // Harvest coefficient rows number ages from 1, while the probability rows further
                 // down number ages from 0.
-                s.AppendLine(string.Format("harvest_coefficient,,{0},{1},{2}",
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "harvest_coefficient,,{0},{1},{2}",
                     (i + 1).ToString(),
                     _estimates.HarvestCoefficients[i],
                     Math.Sqrt(_estimates.HarvestCoefficientVariances[i])));
@@ -68,7 +69,7 @@ namespace PopRecon
             // _lastJuvAgeHarvest 2 and 5 ages, ages 3 to 5 all print entry 2.
             for (var i = _lastJuvAgeHarvest; i < numAges; ++i)
             {
-                s.AppendLine(string.Format("harvest_coefficient,,{0},{1},{2}",
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "harvest_coefficient,,{0},{1},{2}",
                     (i + 1).ToString(),
                     _estimates.HarvestCoefficients[_lastJuvAgeHarvest],
                     Math.Sqrt(_estimates.HarvestCoefficientVariances[_lastJuvAgeHarvest])));
@@ -82,14 +83,14 @@ namespace PopRecon
                     // The year column is 1-based and the age column is left empty; each s.e. value
                     // is the square root of the stored variance, which gives NaN for a negative
                     // variance.
-                    s.AppendLine(string.Format("harvest_random_effect,{0},,{1},{2}",
+                    s.AppendLine(string.Format(CultureInfo.InvariantCulture, "harvest_random_effect,{0},,{1},{2}",
                         (year + 1).ToString(),
                         _estimates.HarvestRandomEffects[year],
                         Math.Sqrt(_estimates.HarvestRandomEffectVariances[year])));
                 }
                 // Written with empty year and age columns because sigma is a single value for the
                 // whole series.
-                s.AppendLine(string.Format("harvest_random_effects_log_sigma,,,{0},{1}",
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "harvest_random_effects_log_sigma,,,{0},{1}",
                     _estimates.HarvestLogRESigma,
                     Math.Sqrt(_estimates.HarvestLogRESigmaVariance)));
             }
@@ -97,7 +98,7 @@ namespace PopRecon
             // Write survival coefficients
             for (var i = 0; i < _lastJuvAgeSurvival; ++i)
             {
-                s.AppendLine(string.Format("survival_coefficient,,{0},{1},{2}",
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "survival_coefficient,,{0},{1},{2}",
                     (i + 1).ToString(),
                     _estimates.SurvivalCoefficients[i],
                     Math.Sqrt(_estimates.SurvivalCoefficientVariances[i])));
@@ -106,7 +107,7 @@ namespace PopRecon
             // at _lastJuvAgeSurvival.
             for (var i = _lastJuvAgeSurvival; i < numAges; ++i)
             {
-                s.AppendLine(string.Format("survival_coefficient,,{0},{1},{2}",
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "survival_coefficient,,{0},{1},{2}",
                     (i + 1).ToString(),
                     _estimates.SurvivalCoefficients[_lastJuvAgeSurvival],
                     Math.Sqrt(_estimates.SurvivalCoefficientVariances[_lastJuvAgeSurvival])));
@@ -117,12 +118,12 @@ namespace PopRecon
             {
                 for (var year = 0; year < maxHarvestCount; ++year)
                 {
-                    s.AppendLine(string.Format("survival_random_effect,{0},,{1},{2}",
+                    s.AppendLine(string.Format(CultureInfo.InvariantCulture, "survival_random_effect,{0},,{1},{2}",
                         (year + 1).ToString(),
                         _estimates.SurvivalRandomEffects[year],
                         Math.Sqrt(_estimates.SurvivalRandomEffectVariances[year])));
                 }
-                s.AppendLine(string.Format("survival_random_effects_log_sigma,,,{0},{1}",
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "survival_random_effects_log_sigma,,,{0},{1}",
                     _estimates.SurvivalLogRESigma,
                     Math.Sqrt(_estimates.SurvivalLogRESigmaVariance)));
             }
@@ -132,7 +133,7 @@ namespace PopRecon
             {
                 for (var year = 0; year < maxHarvestCount; ++year)
                 {
-                    s.AppendLine(string.Format("aging_probability,{0},,{1},{2}",
+                    s.AppendLine(string.Format(CultureInfo.InvariantCulture, "aging_probability,{0},,{1},{2}",
                         (year + 1).ToString(),
                         _estimates.Aging[year],
                         Math.Sqrt(_estimates.AgingVariances[year])));
@@ -144,7 +145,7 @@ namespace PopRecon
             {
                 for (var age = 0; age < numAges; ++age)
                 {
-                    s.AppendLine(string.Format("harvest_probability,{0},{1},{2},{3}",
+                    s.AppendLine(string.Format(CultureInfo.InvariantCulture, "harvest_probability,{0},{1},{2},{3}",
                         (year + 1).ToString(),
                         age.ToString(),
                         _estimates.Harvest[year, age],
@@ -157,7 +158,7 @@ namespace PopRecon
             {
                 for (var age = 0; age < numAges; ++age)
                 {
-                    s.AppendLine(string.Format("survival_probability,{0},{1},{2},{3}",
+                    s.AppendLine(string.Format(CultureInfo.InvariantCulture, "survival_probability,{0},{1},{2},{3}",
                         (year + 1).ToString(),
                         age.ToString(),
                         _estimates.Survival[year, age],
@@ -170,7 +171,7 @@ namespace PopRecon
             {
                 for (var age = 0; age < numAges; ++age)
                 {
-                    s.AppendLine(string.Format("abundance_estimate,{0},{1},{2},{3}",
+                    s.AppendLine(string.Format(CultureInfo.InvariantCulture, "abundance_estimate,{0},{1},{2},{3}",
                         (year + 1).ToString(),
                         age.ToString(),
                         _estimates.Abundance[year, age],
@@ -183,7 +184,7 @@ namespace PopRecon
             {
                 // The year-level total is written with an empty age column, after the per-age
                 // abundance rows.
-                s.AppendLine(string.Format("annual_abundance_estimate,{0},,{1},{2}",
+                s.AppendLine(string.Format(CultureInfo.InvariantCulture, "annual_abundance_estimate,{0},,{1},{2}",
                         (year + 1).ToString(),
                         _estimates.AnnualAbundance[year],
                         Math.Sqrt(_estimates.AnnualAbundanceVariances[year])));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
@@ -118,7 +119,7 @@ namespace PopRecon
 				// 10 is negated to give the log-likelihood.
 				string[] parts = Regex.Split(reader.ReadLine(),"\\s+");
 				NumParameters = Convert.ToInt32(parts[5]);
-				LogLikelihood = -Convert.ToDouble(parts[10]);
+				LogLikelihood = -Convert.ToDouble(parts[10], CultureInfo.InvariantCulture);
 
 			}
 
@@ -360,13 +361,13 @@ namespace PopRecon
 			string[] parts = Regex.Split(reader.ReadLine().Trim(),"\\s+");
 			index = Convert.ToInt32(parts[0]);
 			name = parts[1];
-			estimate = Convert.ToDouble(parts[2]);
-			se = Convert.ToDouble(parts[3]);
+			estimate = Convert.ToDouble(parts[2], CultureInfo.InvariantCulture);
+			se = Convert.ToDouble(parts[3], CultureInfo.InvariantCulture);
 			// Columns after the fourth are the correlation row. Its length equals that row's
 			// parameter index.
 			correlations = new double[parts.Length-4];
 			for (int i = 4; i < parts.Length; i++) {
-				correlations[i-4] = Convert.ToDouble(parts[i]);
+				correlations[i-4] = Convert.ToDouble(parts[i], CultureInfo.InvariantCulture);
 			}
 
 		}

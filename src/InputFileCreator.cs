@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Text;
 
 namespace PopRecon
@@ -8,11 +10,12 @@ namespace PopRecon
         protected void writeVector<T>(StringBuilder sb, string label, T[] vec)
         {
             sb.AppendLine("#" + label);
-            // Elements are separated by spaces with no trailing space; an empty array makes the
-            // last-element index -1 and throws.
+            // Elements are separated by spaces with no trailing space, and numbers are written
+            // with a decimal point whatever the culture; an empty array makes the last-element
+            // index -1 and throws.
             for (int i = 0; i < vec.Length - 1; i++)
-                sb.Append(vec[i].ToString() + " ");
-            sb.AppendLine(vec[vec.Length - 1].ToString());
+                sb.Append(Convert.ToString(vec[i], CultureInfo.InvariantCulture) + " ");
+            sb.AppendLine(Convert.ToString(vec[vec.Length - 1], CultureInfo.InvariantCulture));
         }
     }
 }

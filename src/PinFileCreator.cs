@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Windows;
@@ -78,14 +79,14 @@ namespace PopRecon
                 if (mainWindow_.HarvestRandomEffectsUsed)
                 {
                     sBuilder.AppendLine("#harvestLogRESigma");
-                    // The sigma is written with the current culture's number format.
-                    sBuilder.AppendLine(mainWindow_.HarvestProbabilitySigma.ToString());
+                    // The sigma is written with a decimal point whatever the culture.
+                    sBuilder.AppendLine(mainWindow_.HarvestProbabilitySigma.ToString(CultureInfo.InvariantCulture));
                     writeVector<int>(sBuilder, "harvestRE", randomEffects);
                 }
                 if (mainWindow_.SurvivalRandomEffectsUsed)
                 {
                     sBuilder.AppendLine("#SurvivalLogRESigma");
-                    sBuilder.AppendLine(mainWindow_.SurvivalProbabilitySigma.ToString());
+                    sBuilder.AppendLine(mainWindow_.SurvivalProbabilitySigma.ToString(CultureInfo.InvariantCulture));
                     writeVector<int>(sBuilder, "survivalRE", randomEffects);
                 }
             }

@@ -3,9 +3,11 @@
 // PopReconCompute.pin from the current directory, evaluates the model once at the .pin's starting
 // values, and writes PopReconCompute.par and PopReconCompute.cor in the layout that the program's
 // EstimatesLoader reads. With no Hessian, each std.dev is 10% of |value| and every correlation
-// off the diagonal is 0. Numbers are read and written in the current culture, as the program does.
+// off the diagonal is 0. Numbers are read and written with a decimal point whatever the culture,
+// as the program does.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -16,6 +18,7 @@ namespace PopReconCompute
     {
         private static int Main(string[] args)
         {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             if (args.Length > 0 && args[0] == "--showVersion")
             {
                 Console.WriteLine("PopReconCompute stand-in engine 1.0.0 (evaluates the starting values, fits nothing)");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using PopRecon;
@@ -37,14 +38,14 @@ namespace PopRecon.Tests
                 ("abundanceEstYear", 150, 0), ("abundanceEstYear", 200, 0),
                 ("abundanceEst", 100, 0), ("abundanceEst", 50, 0), ("abundanceEst", 120, 0), ("abundanceEst", 80, 0) });
 
-            File.WriteAllText(_parFile, $"# Number of parameters = {rows.Count}  Objective function value = {123.5}  Maximum gradient component = 0.001\n");
+            File.WriteAllText(_parFile, FormattableString.Invariant($"# Number of parameters = {rows.Count}  Objective function value = {123.5}  Maximum gradient component = 0.001\n"));
             StringBuilder cor = new StringBuilder(" The logarithm of the determinant of the hessian = 10\n index   name   value      std.dev       1       2\n");
             for (int i = 1; i <= rows.Count; i++)
             {
-                cor.Append($" {i} {rows[i - 1].Name} {rows[i - 1].Value} {rows[i - 1].Sd}");
+                cor.Append(FormattableString.Invariant($" {i} {rows[i - 1].Name} {rows[i - 1].Value} {rows[i - 1].Sd}"));
                 for (int j = 1; j <= i; j++)
                 {
-                    cor.Append(j == i ? " 1" : (i == firstHarvestProb + 1 && j == firstHarvestProb) ? $" {correlation}" : " 0");
+                    cor.Append(j == i ? " 1" : (i == firstHarvestProb + 1 && j == firstHarvestProb) ? FormattableString.Invariant($" {correlation}") : " 0");
                 }
                 cor.AppendLine();
             }
@@ -83,6 +84,25 @@ namespace PopRecon.Tests
             Assert.Equal(variance1, estimates.AbundanceVariances[0, 1], 9);
             double covariance = 100 * 50 / (theta0 * theta1) * 0.64 * 0.5 * 0.02 * 0.03;
             Assert.Equal(variance0 + variance1 + 2 * covariance, estimates.AnnualAbundanceVariances[0], 9);
+        }
+
+        [Fact]
+        public void ReadsTheEngineFilesWithADecimalPointUnderACommaCulture()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                EstimatesLoader estimates = load(0, 0.5);
+
+                Assert.Equal(-123.5, estimates.LogLikelihood);
+                Assert.Equal(0.35, estimates.Harvest[1, 1]);
+                Assert.Equal(0.5 * 0.02 * 0.03, estimates.HarvestCovariances[0, 0, 0, 1], 12);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using PopRecon;
 using Xunit;
@@ -59,6 +60,18 @@ namespace PopRecon.Tests
         public void EffortIsReadWithDecimals()
         {
             Assert.Equal(new[] { 12.75 }, load("10,20,30,40,12.75").HarvestEffort);
+
+            // The fields are split on commas, so a comma-decimal culture still reads the point.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(new[] { 12.75 }, load("10,20,30,40,12.75").HarvestEffort);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
