@@ -208,7 +208,7 @@ namespace PopRecon
             // Create series.
             var lineSeries = new ScatterErrorSeries
                                  {
-                                     MarkerFill = _colors[_selectedAgeClass],
+                                     MarkerFill = _colors[_selectedAgeClass % NumColors],
                                      ErrorBarStrokeThickness = 2,
                                      ErrorBarColor = OxyColors.Black
                                  };
