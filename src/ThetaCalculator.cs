@@ -36,9 +36,10 @@ namespace PopRecon
                 for (int age2 = 0; age2 < numAges; age2++)
                 {
                     double cov2 = (harvestProbs.AgingCovariances == null) ? 0 : harvestProbs.AgingCovariances[age2];
-                    // Without aging covariances the cross terms vanish, and this reduces to S²
-                    // times the harvest covariance.
+                    // Covariance of two products with a shared S: S²·Cov(p1,p2) + p1·p2·Var(S) +
+                    // S·p2·Cov(p1,S) + S·p1·Cov(p2,S); on the diagonal it equals the variance above.
                     Covariances[age1, age2] = survivalEst * survivalEst * harvestProbs.Covariances[age1, age2] +
+                        harvestProbs.Probabilities[age1] * harvestProbs.Probabilities[age2] * survivalVar +
                         survivalEst * harvestProbs.Probabilities[age2] * cov1 + survivalEst * harvestProbs.Probabilities[age1] * cov2;
                 }
             }   

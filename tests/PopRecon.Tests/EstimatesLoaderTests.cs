@@ -76,13 +76,13 @@ namespace PopRecon.Tests
             Assert.Equal(200, estimates.AnnualAbundance[1]);
             Assert.Equal(new[] { 0.8, 0.8 }, estimates.Aging);
 
-            // θ = p·S with Var(θ) = p²·Var(S) + S²·Var(p), and Cov(θ0, θ1) = S²·ρ·sd0·sd1.
+            // θ = p·S with Var(θ) = p²·Var(S) + S²·Var(p), and Cov(θ0, θ1) = S²·ρ·sd0·sd1 + p0·p1·Var(S).
             double theta0 = 0.2 * 0.8, theta1 = 0.3 * 0.8;
             double variance0 = abundanceVariance(100, theta0, 0.04 * 0.0064 + 0.64 * 0.0004);
             double variance1 = abundanceVariance(50, theta1, 0.09 * 0.0064 + 0.64 * 0.0009);
             Assert.Equal(variance0, estimates.AbundanceVariances[0, 0], 9);
             Assert.Equal(variance1, estimates.AbundanceVariances[0, 1], 9);
-            double covariance = 100 * 50 / (theta0 * theta1) * 0.64 * 0.5 * 0.02 * 0.03;
+            double covariance = 100 * 50 / (theta0 * theta1) * (0.64 * 0.5 * 0.02 * 0.03 + 0.2 * 0.3 * 0.0064);
             Assert.Equal(variance0 + variance1 + 2 * covariance, estimates.AnnualAbundanceVariances[0], 9);
         }
 
