@@ -180,13 +180,15 @@ namespace PopRecon
 
         /// <summary>
         /// Recovers the grid from the menu's placement target so the selected row can be read; with
-        /// no selected cell, SelectedCells[0] throws.
+        /// no selected cell, nothing is removed.
         /// </summary>
         private void RemoveAuxMenuItem_Click(object sender, RoutedEventArgs e)
         {
             MenuItem menuItem = (MenuItem) sender;
             ContextMenu contextMenu = (ContextMenu) menuItem.Parent;
             DataGrid dataGrid = (DataGrid) contextMenu.PlacementTarget;
+            if (dataGrid.SelectedCells.Count == 0)
+                return;
             SummaryItem row = (SummaryItem) dataGrid.SelectedCells[0].Item;
             string auxDataIdentifier = row.Property;
             // Drops the trailing colon so "Abundance:" becomes "Abundance" for the match below.
