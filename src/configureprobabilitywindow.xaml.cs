@@ -88,6 +88,9 @@ namespace PopRecon
         private void Validate()
         {
             CancelButton.IsEnabled = true;
+            // Read before the probabilities, so the auxiliary data dialog gets the current age
+            // even while a probability box is empty.
+            LastDistinctAge = LastDistinctAgeEntry.Value.Value;
 
             try
             {
@@ -100,7 +103,6 @@ namespace PopRecon
                 return;
             }
 
-            LastDistinctAge = LastDistinctAgeEntry.Value.Value;
             UseRandomEffects = EnableRandomEffectsEntry.IsChecked.Value;
             DoneButton.IsEnabled = MinValue < MaxValue;
         }
