@@ -11,7 +11,7 @@ using OxyPlot.Wpf;
 namespace PopRecon
 {
     /// <summary>
-    /// Interaction logic for RandomEffectsPlot.xaml
+    /// Interaction logic for RandomEffectsPlotControl.xaml
     /// </summary>
     public partial class RandomEffectsPlotControl : UserControl
     {

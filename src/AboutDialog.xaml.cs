@@ -5,7 +5,7 @@ using System.Windows;
 namespace PopRecon
 {
     /// <summary>
-    /// Interaction logic for aboutdialog.xaml
+    /// Interaction logic for AboutDialog.xaml
     /// </summary>
     public partial class AboutDialog : Window
     {

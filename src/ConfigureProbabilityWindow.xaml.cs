@@ -7,7 +7,7 @@ using System.Windows.Controls;
 namespace PopRecon
 {
     /// <summary>
-    /// Interaction logic for configureprobabilitywindow.xaml
+    /// Interaction logic for ConfigureProbabilityWindow.xaml
     /// </summary>
     public partial class ConfigureProbabilityWindow : Window
     {

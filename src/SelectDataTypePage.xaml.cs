@@ -4,7 +4,7 @@ using System.Windows.Controls;
 namespace PopRecon
 {
     /// <summary>
-    /// Interaction logic for selectdatatypepage.xaml
+    /// Interaction logic for SelectDataTypePage.xaml
     /// </summary>
     public partial class SelectDataTypePage : Page
     {

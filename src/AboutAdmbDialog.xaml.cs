@@ -3,7 +3,7 @@ using System.Windows;
 namespace PopRecon
 {
     /// <summary>
-    /// Interaction logic for aboutadmbdialog.xaml
+    /// Interaction logic for AboutAdmbDialog.xaml
     /// </summary>
     public partial class AboutAdmbDialog : Window
     {
