@@ -232,9 +232,9 @@ namespace PopRecon
             str.Append("\t");
             // The output is tab-separated. The header row starts with an empty cell that sits
             // above the year-label column.
-            for (int e1 = 0; e1 < _columnHeaders.Length - 1; e1++)
+            for (int column = 0; column < _columnHeaders.Length - 1; column++)
             {
-                str.Append(_columnHeaders[e1] + "\t");
+                str.Append(_columnHeaders[column] + "\t");
             }
             str.AppendLine(_columnHeaders[_columnHeaders.Length - 1]);
 
@@ -243,9 +243,9 @@ namespace PopRecon
             {
                 // Every value except the last is followed by a tab. The last value ends the line
                 // instead.
-                for (int e2 = 0; e2 < estimate.Values.Count - 1; e2++)
+                for (int column = 0; column < estimate.Values.Count - 1; column++)
                 {
-                    str.Append(estimate.Values[e2] + "\t");
+                    str.Append(estimate.Values[column] + "\t");
                 }
                 str.AppendLine(estimate.Values[estimate.Values.Count - 1]);
             }

@@ -98,9 +98,9 @@ namespace PopRecon
 
             // Populate combobox.
             DisplayComboBox.Items.Add("All ages");
-            foreach (string name1 in _ageClassNames)
+            foreach (string ageClassName in _ageClassNames)
             {
-                DisplayComboBox.Items.Add(name1);
+                DisplayComboBox.Items.Add(ageClassName);
             }
             
             // If a single age class, immediately display plot and its error bars (if they exist), and make age class combobox invisible.

@@ -42,8 +42,8 @@ namespace PopRecon
             StringBuilder s = new StringBuilder();
 
             // Dimension 0 of Harvest is the year count and dimension 1 the age count; every
-            // per-year array below is indexed up to maxHarvestCount.
-            var maxHarvestCount = _estimates.Harvest.GetLength(0);
+            // per-year array below is indexed up to numYears.
+            var numYears = _estimates.Harvest.GetLength(0);
             var numAges = _estimates.Harvest.GetLength(1);
 
             // Write parameters and likelihood
@@ -78,7 +78,7 @@ namespace PopRecon
             // Write annual harvest random effects
             if (_estimates.HarvestRandomEffects != null)
             {
-                for (var year = 0; year < maxHarvestCount; ++year)
+                for (var year = 0; year < numYears; ++year)
                 {
                     // The year column is 1-based and the age column is left empty; each s.e. value
                     // is the square root of the stored variance, which gives NaN for a negative
@@ -116,7 +116,7 @@ namespace PopRecon
             // Write annual survival random effects
             if (_estimates.SurvivalRandomEffects != null)
             {
-                for (var year = 0; year < maxHarvestCount; ++year)
+                for (var year = 0; year < numYears; ++year)
                 {
                     s.AppendLine(string.Format(CultureInfo.InvariantCulture, "survival_random_effect,{0},,{1},{2}",
                         (year + 1).ToString(),
@@ -131,7 +131,7 @@ namespace PopRecon
             // Write annual aging random effects
             if (_estimates.Aging != null)
             {
-                for (var year = 0; year < maxHarvestCount; ++year)
+                for (var year = 0; year < numYears; ++year)
                 {
                     s.AppendLine(string.Format(CultureInfo.InvariantCulture, "aging_probability,{0},,{1},{2}",
                         (year + 1).ToString(),
@@ -141,7 +141,7 @@ namespace PopRecon
             }
 
             // Write harvest probabilities
-            for (var year = 0; year < maxHarvestCount; ++year)
+            for (var year = 0; year < numYears; ++year)
             {
                 for (var age = 0; age < numAges; ++age)
                 {
@@ -154,7 +154,7 @@ namespace PopRecon
             }
 
             // Write survival probabilities
-            for (var year = 0; year < maxHarvestCount; ++year)
+            for (var year = 0; year < numYears; ++year)
             {
                 for (var age = 0; age < numAges; ++age)
                 {
@@ -167,7 +167,7 @@ namespace PopRecon
             }
 
            
-            for (var year = 0; year < maxHarvestCount; ++year)
+            for (var year = 0; year < numYears; ++year)
             {
                 for (var age = 0; age < numAges; ++age)
                 {
@@ -180,7 +180,7 @@ namespace PopRecon
             }
 
             // Write summed abundance for each year too.
-            for(var year = 0; year < maxHarvestCount; ++year)
+            for(var year = 0; year < numYears; ++year)
             {
                 // The year-level total is written with an empty age column, after the per-age
                 // abundance rows.

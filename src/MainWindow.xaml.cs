@@ -20,7 +20,7 @@ namespace PopRecon
         private double _minSurvivalProbability;
         private double _maxSurvivalProbability;
         private bool _harvestDataLoaded;
-        private bool _harvesProbConfigured;
+        private bool _harvestProbConfigured;
         private bool _survivalProbConfigured;
         private double _meanHarvestEffort;
         private CancelDialog _cancelDialog;
@@ -289,7 +289,7 @@ namespace PopRecon
                 HarvestProbabilitySigma = Math.Log(Math.Abs(maxCoefficient - minCoefficient) / 4d);
             }
             _modelSummaryControl.setHarvestProbConfig(LastJuvenileAgeHarvest, _minHarvestProbability, _maxHarvestProbability, HarvestRandomEffectsUsed);
-            _harvesProbConfigured = true;
+            _harvestProbConfigured = true;
 
             // The auxiliary arrays and document are replaced only when data was entered this time.
             // Without new data, the previous values stay in place.
@@ -969,7 +969,7 @@ namespace PopRecon
             LoadHarvestData.IsEnabled = !_harvestDataLoaded;
             ConfigureMenu.IsEnabled = AuxiliaryDataMenu.IsEnabled = _harvestDataLoaded;
             bool auxDataUsed = AuxAbundanceUsed || AuxHarvestReleaseRecapUsed || AuxHarvestEstimatesUsed || AuxSurvivalReleaseRecapUsed || AuxSurvivalEstimatesUsed;
-            ComputeMenuItem.IsEnabled = _harvesProbConfigured && _survivalProbConfigured && auxDataUsed;
+            ComputeMenuItem.IsEnabled = _harvestProbConfigured && _survivalProbConfigured && auxDataUsed;
             AuxiliaryDataMenu.IsExpanded = true;
         }
 

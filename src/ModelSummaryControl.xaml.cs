@@ -60,12 +60,12 @@ namespace PopRecon
 
             _harvestProbConfig = new ObservableCollection<SummaryItem>();
             // The array holds four entries, but only the first three are shown.
-            string[] harvestConfigDefaults = new string[] { "--", "--", "--", "--" };
-            setProbConfig(_harvestProbConfig, harvestConfigDefaults);
+            string[] probConfigDefaults = new string[] { "--", "--", "--", "--" };
+            setProbConfig(_harvestProbConfig, probConfigDefaults);
             HarvestProbGrid.ItemsSource = _harvestProbConfig;
 
             _survivalProbConfig = new ObservableCollection<SummaryItem>();
-            setProbConfig(_survivalProbConfig, harvestConfigDefaults);
+            setProbConfig(_survivalProbConfig, probConfigDefaults);
             SurvivalProbGrid.ItemsSource = _survivalProbConfig;
 
             _agingProbConfig = new ObservableCollection<SummaryItem>();
