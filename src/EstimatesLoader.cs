@@ -307,8 +307,6 @@ namespace PopRecon
 							int index1 = Math.Min(harvestProbIndex[y1,a1],harvestProbIndex[y2,a2]);
 							int index2 = Math.Max(harvestProbIndex[y1,a1],harvestProbIndex[y2,a2]);
 							double correlation = correlationByIndex[new IndexPair{Index1 = index1, Index2 = index2}];
-							double se1 = harvestStandardErrors[y1,a1];
-							double se2 = harvestStandardErrors[y2,a2];
 							HarvestCovariances[y1,a1,y2,a2] = correlation*harvestStandardErrors[y1,a1]*harvestStandardErrors[y2,a2];
 						}
 					}

@@ -55,7 +55,7 @@ namespace PopRecon
 				rowItem.Add (_totalCatch[y].ToString());
 				// Zero effort gives infinity or NaN here rather than an exception, because this is
 				// double division.
-				double catchEffort = (Double)_totalCatch [y] / harvestEffort [y];
+				double catchEffort = _totalCatch [y] / harvestEffort [y];
 				rowItem.Add(catchEffort.ToString("0.0000"));
 				harvestData.addCountsRecord(rowItem);
 			}

@@ -29,7 +29,6 @@ namespace PopRecon
             double[] survivalCoeff = new double[mainWindow_.LastJuvenileAgeSurvival + 1];
             double[] agingProbs;
             StringBuilder sBuilder;
-            string outputString;
 
             for (int age = 0; age < harvestCoeff.Length; age++)
             {
@@ -90,9 +89,8 @@ namespace PopRecon
                     writeVector<int>(sBuilder, "survivalRE", randomEffects);
                 }
             }
-            outputString = sBuilder.ToString();
             // Replaces any existing file at this path.
-            File.WriteAllText(fileName_, outputString);
+            File.WriteAllText(fileName_, sBuilder.ToString());
         }
     }
 }
